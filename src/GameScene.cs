@@ -365,7 +365,7 @@ public class GameScene : MonoBehaviour
         UpdateCoinBar(m_currentHits);
 
 		m_currentBird = PlayerPrefs.GetInt("currentBird");
-        m_currentAttempts = PlayerPrefs.GetInt("Attempts");
+        m_currentAttempts = PlayerPrefs.GetInt("attempts");
 
 		m_currentIncentifiedAdsTime = 60;
 		m_currentDirectionTime = 0.1f;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Settings for one game mode; this class holds values only and has no behaviour.
 /// </summary>
-public class ShakeGameMode : MonoBehaviour
+public class ShakeGameMode : GameMode
 {
 	public string modeName = "Vanilla";
 

@@ -1,0 +1,19 @@
+public enum GAME_STATE
+{
+    START,
+    RESULTS,
+    IDLE
+}
+
+public enum EGAME_STATE
+{
+    INGAME,
+    RESULT
+}
+
+public enum KGAME_STATE
+{
+    START,
+    IDLE,
+    RESULT
+}

@@ -89,7 +89,7 @@ public class ZAnalytics : MonoBehaviour
 {
     static void Send(string eventName, params object[] values)
     {
-        Debug.Log("ZAnalytics." + eventName + " " + string.Join(" ", values));
+        Debug.Log(("ZAnalytics." + eventName + " " + string.Join(" ", values)).TrimEnd());
     }
 
     public void SendEarnCoinsEvent(string source, int level) { Send("SendEarnCoinsEvent", source, level); }

@@ -36,13 +36,13 @@ public class Host
             EngineLoop.Step(Frame);
     }
 
-    /// <summary>The device shaken up and down, each shake a reversal three frames after the last.</summary>
-    public void Shake(int times)
+    /// <summary>The device shaken up and down, each shake a reversal some frames (three unless given) after the last.</summary>
+    public void Shake(int times, int framesEach = 3)
     {
         for (int i = 0; i < times; i++)
         {
             Input.acceleration = Rest + new Vector3(0, i % 2 == 0 ? 2 : -2, 0);
-            Wait(3 * Frame);
+            Wait(framesEach * Frame);
         }
         Input.acceleration = Rest;
     }

@@ -98,8 +98,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         bool m_active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>Pass typeof(RectTransform) to give the object a RectTransform instead of a Transform.</summary>
         public GameObject(string name, params Type[] transformType)
         {
@@ -244,8 +242,6 @@ namespace UnityEngine
                     EngineLoop.Awaken(gameObject);
             }
         }
-
-        public int childCount { get { return children.Count; } }
 
         public IEnumerator GetEnumerator()
         {

@@ -90,7 +90,12 @@ namespace UnityEngine
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+        public static float Ceil(float f)
+        {
+            // Unity's runtime prints a negative zero as 0; .NET prints its sign.
+            float ceil = (float)Math.Ceiling(f);
+            return ceil == 0 ? 0 : ceil;
+        }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
     }

@@ -125,6 +125,7 @@ public class JobTests : SceneTest
         Assert.Equal(3 * score, game.m_coins);
 
         WaitUntil(() => game.m_timesUp.activeSelf);
+        Assert.Equal("0", game.m_Timetext.text);
         Assert.False(game.m_replayButton.activeSelf);
         host.Wait(3.1f);
         Assert.True(game.m_replayButton.activeSelf);

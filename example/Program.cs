@@ -27,6 +27,10 @@ public class Host
         Input.acceleration = Rest;
         var host = new Host { Game = Scene.Load() };
         EngineLoop.Step(Frame);
+        // What the scene's intro and tutorial do once they have run: the intro's end, and the hand set going.
+        host.Game.OnFinishIntro();
+        TutorialHandAnimator hand = EngineLoop.Objects.Select(go => go.GetComponent<TutorialHandAnimator>()).First(h => h != null);
+        hand.AnimateUpperRight(hand.transform.position);
         return host;
     }
 
@@ -143,7 +147,8 @@ public class Host
                 EngineLoop.Step(Frame);
                 break;
             case "shake":
-                Shake(int.Parse(w[1]));
+                float each = w.Length > 2 ? float.Parse(w[2], CultureInfo.InvariantCulture) : 0.1f;
+                Shake(int.Parse(w[1]), Math.Max(1, Mathf.RoundToInt(each / Frame)));
                 break;
             case "swipe":
                 Swipe(int.Parse(w[1]));
@@ -169,7 +174,10 @@ public class Host
         return true;
     }
 
-    /// <summary>Each active text with its content, the camera's colour, and the other active objects on screen.</summary>
+    /// <summary>
+    /// Each active text with its content, the camera's colour, and the other active objects on screen; each in
+    /// brackets with what differs from a new object.
+    /// </summary>
     public string Screen()
     {
         var text = new StringBuilder();
@@ -187,11 +195,33 @@ public class Host
             if (!child.gameObject.activeSelf)
                 continue;
             if (child.GetComponent<Text>() is Text label)
-                text.AppendLine("  " + child.name + ": " + label.text);
+                text.AppendLine("  " + child.name + ": " + label.text + Differs(child));
             else
-                shown.Add(child.name);
+                shown.Add(child.name + Differs(child));
             Walk(child, text, shown);
         }
+    }
+
+    /// <summary>The local position, z rotation, scale, animation state and colour, where they aren't a new object's.</summary>
+    static string Differs(Transform t)
+    {
+        var parts = new List<string>
+        {
+            "pos " + Numbers(t.localPosition.x, t.localPosition.y, t.localPosition.z),
+            "rot " + Numbers(t.localEulerAngles.z),
+            "scale " + Numbers(t.localScale.x, t.localScale.y, t.localScale.z),
+            "anim " + t.GetComponent<Animator>()?.state,
+        };
+        Color? colour = t.GetComponent<Image>()?.color ?? t.GetComponent<Text>()?.color;
+        if (colour is Color c)
+            parts.Add("colour " + Numbers(c.r, c.g, c.b, c.a));
+        parts.RemoveAll(p => new[] { "pos 0,0,0", "rot 0", "scale 1,1,1", "anim ", "colour 1,1,1,1" }.Contains(p));
+        return parts.Count == 0 ? "" : " [" + string.Join("; ", parts) + "]";
+    }
+
+    static string Numbers(params float[] values)
+    {
+        return string.Join(",", values.Select(v => (Math.Round(v, 2) + 0.0).ToString("0.##", CultureInfo.InvariantCulture)));
     }
 }
 

@@ -132,8 +132,8 @@ public static class Scene
 
         Make("ZCameraMgr", root.transform).AddComponent<ZCameraMgr>();
         Make("ZObjectMgr", root.transform).AddComponent<ZObjectMgr>();
-        game.m_objectShop = Make("legacyShop", root.transform).AddComponent<ShopScene>().gameObject;
-        Make("decoration", root.transform).AddComponent<Rotator>();
+        game.m_objectShop = Make("legacyShop", Canvas).AddComponent<ShopScene>().gameObject;
+        Make("decoration", Canvas).AddComponent<Rotator>();
         var rewards = Make("ZRewardsMgr", root.transform).AddComponent<ZRewardsMgr>();
         rewards.m_shopButton = game.m_shopButton;
         game.m_tutorialScreen = Make("tutorialScreen", Canvas);

@@ -249,8 +249,13 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Anchored at its parent's centre, so the anchored position is the local position's x and y.</summary>
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition;
+        public Vector2 anchoredPosition
+        {
+            get { return new Vector2(localPosition.x, localPosition.y); }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
     }
 }

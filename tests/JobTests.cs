@@ -47,32 +47,30 @@ public class JobTests : SceneTest
     [Fact]
     public void IntroAndTutorial()
     {
-        Press("GameScene", "OnFinishIntro");
         Assert.True(game.m_tutorialScreen.activeSelf);
         Assert.True(game.m_blackScreen.activeSelf);
         Assert.Contains("ZAdsMgr.ShowBanner BOTTOM_BANNER", Log);
         Assert.Contains("ZPlatformCenterMgr.Login", Log);
+
+        var hand = Get<TutorialHandAnimator>();
+        host.Wait(0.3f);
+        Assert.InRange(hand.transform.position.y, 1, 7);
+        Assert.Same(hand.m_spriteDown, hand.GetComponent<SpriteRenderer>().sprite);
+        host.Wait(0.4f);
+        Assert.Equal(new Vector3(3, 8, 0), hand.transform.position);
+        Assert.Same(hand.m_spriteUp, hand.GetComponent<SpriteRenderer>().sprite);
+        host.Wait(0.8f);
+        Assert.InRange(hand.transform.position.y, 0, 3);
+        Assert.Same(hand.m_spriteDown, hand.GetComponent<SpriteRenderer>().sprite);
+
         Press("GameScene", "HideTutorial");
         Assert.False(game.m_tutorialScreen.activeSelf);
         Assert.False(game.m_blackScreen.activeSelf);
-
         PlayerPrefs.SetInt("Removeads", 1);
-        Press("GameScene", "OnFinishIntro");
+        Load();
         Assert.False(game.m_tutorialScreen.activeSelf);
         Assert.Equal(1, Count("ShowBanner"));
         Assert.Equal(2, Count("ZPlatformCenterMgr.Login"));
-
-        var hand = Get<TutorialHandAnimator>();
-        Press("TutorialHandAnimator", "AnimateUpperRight", "1,2,0");
-        host.Wait(0.3f);
-        Assert.InRange(hand.transform.position.y, 3, 9);
-        Assert.Same(hand.m_spriteDown, hand.GetComponent<SpriteRenderer>().sprite);
-        host.Wait(0.4f);
-        Assert.Equal(new Vector3(4, 10, 0), hand.transform.position);
-        Assert.Same(hand.m_spriteUp, hand.GetComponent<SpriteRenderer>().sprite);
-        host.Wait(0.8f);
-        Assert.InRange(hand.transform.position.y, 2, 5);
-        Assert.Same(hand.m_spriteDown, hand.GetComponent<SpriteRenderer>().sprite);
     }
 
     [Fact]

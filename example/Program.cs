@@ -15,6 +15,7 @@ public class Host
 {
     public const float Frame = 1f / 30;
     static readonly Vector3 Rest = new Vector3(0, -1, 0);
+    static readonly string[] NewObject = { "pos 0,0,0", "rot 0", "scale 1,1,1", "anim ", "colour 1,1,1,1" };
 
     public GameScene Game { get; private set; }
 
@@ -215,7 +216,7 @@ public class Host
         Color? colour = t.GetComponent<Image>()?.color ?? t.GetComponent<Text>()?.color;
         if (colour is Color c)
             parts.Add("colour " + Numbers(c.r, c.g, c.b, c.a));
-        parts.RemoveAll(p => new[] { "pos 0,0,0", "rot 0", "scale 1,1,1", "anim ", "colour 1,1,1,1" }.Contains(p));
+        parts.RemoveAll(p => NewObject.Contains(p));
         return parts.Count == 0 ? "" : " [" + string.Join("; ", parts) + "]";
     }
 

@@ -347,11 +347,11 @@ public class GameScene : MonoBehaviour
 	void Start()
 	{
 		m_currentMode = -1;
-        m_currentMode = PlayerPrefs.GetInt("Saved Mode", 1);
+        int savedMode = PlayerPrefs.GetInt("Saved Mode", 1);
 
-        if (m_currentMode < m_modes.Length)
+        if (savedMode < m_modes.Length)
         { 
-		  SetGameMode(m_currentMode);
+		  SetGameMode(savedMode);
         }
         else
             SetGameMode(1);
@@ -633,6 +633,7 @@ public class GameScene : MonoBehaviour
         {
             if (s.id == id)
             {
+                bool newSkin = PlayerPrefs.GetString("Equipped Skin", "DEFAULT_CAN") != s.id;
                 shaker.GetComponent<Image>().sprite = s.image;
                 PlayerPrefs.SetString("Equipped Skin", s.id);
                 m_scoreParticles.SetActive(s.isACan);
@@ -641,9 +642,12 @@ public class GameScene : MonoBehaviour
                 m_coinMultiplier = Mathf.RoundToInt(s.stats.coinsModifier);
                 m_timeModifier = s.stats.timeModifier;
 
-                PlayerPrefs.SetFloat("All Night Long Worth", 0);
+                if (newSkin)
+                {
+                    PlayerPrefs.SetFloat("All Night Long Worth", 0);
 
-                shaker.currShake = 0;
+                    shaker.currShake = 0;
+                }
 
                 UpdateStats(s.stats);
 
@@ -1734,7 +1738,7 @@ public class GameScene : MonoBehaviour
 
         m_objectWatchVideo.SetActive(false);
 
-        if (m_modes[m_currentMode].name == "All Night Long")
+        if (m_currentMode >= 0 && m_modes[m_currentMode].name == "All Night Long")
         {
             PlayerPrefs.SetFloat("All Night Long Worth", shaker.currShake);
         }

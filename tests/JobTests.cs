@@ -42,6 +42,10 @@ public class JobTests : SceneTest
         Load();
         Assert.Equal(190, game.m_coins);
         Assert.Equal("ALL NIGHT LONG", game.m_gameModeText.text);
+
+        PlayerPrefs.SetInt("Saved Mode", 9);
+        Load();
+        Assert.Equal("VANILLA", game.m_gameModeText.text);
     }
 
     [Fact]
@@ -214,7 +218,10 @@ public class JobTests : SceneTest
         Assert.Equal(fill, can.currShake);
         host.Shake(4);
         host.Quit();
-        Assert.Equal(can.currShake, PlayerPrefs.GetFloat("All Night Long Worth"));
+        fill = can.currShake;
+        Assert.Equal(fill, PlayerPrefs.GetFloat("All Night Long Worth"));
+        Load();
+        Assert.Equal(fill, can.currShake, 0.1f);
     }
 
     [Fact]

@@ -25,6 +25,7 @@ public class GameScene : MonoBehaviour
     public int m_numCansBeforeBonus = 1;
     public bool m_timeKnown = true;
     public float m_timeModifier = 1;
+    public float m_coinsModifier = 1;
     string m_stringSuffix = string.Empty;
     private bool m_animateIn = true;
     public int m_coinsPerCan = 1;
@@ -639,7 +640,7 @@ public class GameScene : MonoBehaviour
                 m_scoreParticles.SetActive(s.isACan);
                 shaker.statsFromSkin = s.stats;
 
-                m_coinMultiplier = Mathf.RoundToInt(s.stats.coinsModifier);
+                m_coinsModifier = s.stats.coinsModifier;
                 m_timeModifier = s.stats.timeModifier;
 
                 if (newSkin)
@@ -1312,7 +1313,7 @@ public class GameScene : MonoBehaviour
                     shaker.ResetContainer();
                     shaker.SetMode(shaker.maxShake + 100, 2);
                     m_coinsPerCan = Mathf.RoundToInt(shaker.maxShake / 100.0f / shaker.statsFromSkin.shakeModifier * 2);
-                    m_coinsPerCan *= m_coinMultiplier;
+                    m_coinsPerCan = Mathf.RoundToInt(m_coinsPerCan * m_coinMultiplier * m_coinsModifier);
 
                     shaker.UpdateContainerWorth();
 
@@ -1892,7 +1893,7 @@ public class GameScene : MonoBehaviour
 		}
 
         shaker.UpdateContainerWorth();
-        m_coinsPerCan *= m_coinMultiplier;
+        m_coinsPerCan = Mathf.RoundToInt(m_coinsPerCan * m_coinMultiplier * m_coinsModifier);
 
 
         if (m_gameModeText)

@@ -371,6 +371,8 @@ public class JobTests : SceneTest
         Assert.Equal(2, PlayerPrefs.GetInt("Coin Multiplier"));
         Assert.Equal("250", game.m_upgradePrice.text);
         Assert.Equal("+6", game.m_coinsPerCanText.text);
+        Load();
+        Assert.Equal("+6", game.m_coinsPerCanText.text);
 
         Press("GameScene", "UnlockAll");
         foreach (ShakeSkin skin in game.m_shakeSkins)

@@ -866,13 +866,13 @@ public class Shakeable : MonoBehaviour
 
 		if(safeShakeReversed)
 		{
-			dangerZone.GetComponent<Image>().color = Color.green;
-			safeZone.GetComponent<Image>().color = Color.red;
+			if(dangerZone) dangerZone.GetComponent<Image>().color = Color.green;
+			if(safeZone) safeZone.GetComponent<Image>().color = Color.red;
 		}
 		else
 		{
-			dangerZone.GetComponent<Image>().color = Color.red;
-			safeZone.GetComponent<Image>().color = Color.green;
+			if(dangerZone) dangerZone.GetComponent<Image>().color = Color.red;
+			if(safeZone) safeZone.GetComponent<Image>().color = Color.green;
 		}
 		
 	}

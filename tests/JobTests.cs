@@ -193,6 +193,9 @@ public class JobTests : SceneTest
         host.Shake(60);
         Assert.Equal(1, can.shakeMultiplier);
         Assert.True(game.m_currentScore >= 1);
+
+        can.dangerZone = can.safeZone = null;
+        can.UpdateShakeBar();
     }
 
     [Fact]

@@ -1413,6 +1413,7 @@ public class GameScene : MonoBehaviour
 		ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioButton);
 		m_screenshotText = text;
 		m_screenshotPath = Application.persistentDataPath + "/" + ScreenshotName;
+		File.Delete(m_screenshotPath);
 		Application.CaptureScreenshot(ScreenshotName);
         StartCoroutine("ScreenshotWriteCheck");
 	}
@@ -1456,7 +1457,7 @@ public class GameScene : MonoBehaviour
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, subject);
 		currentActivity.Call("startActivity", jChooser);
-		return null;
+		yield return null;
 	}
 
     public void Share(string shareText, string imagePath, string url, string subject = "")

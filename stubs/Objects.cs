@@ -186,7 +186,9 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return routine == null ? null : EngineLoop.StartRoutine(this, routine, null);
+            if (routine == null)
+                throw new NullReferenceException("routine is null");
+            return EngineLoop.StartRoutine(this, routine, null);
         }
 
         /// <summary>Starts the named method of this script, private ones too, as a coroutine.</summary>

@@ -565,7 +565,6 @@ public class GameScene : MonoBehaviour
                     PlayerPrefs.SetInt("Coins", m_coins);
                     m_numPurchased++;
                     PlayerPrefs.SetInt("Items Purchased", m_numPurchased);
-					AnimateShopButton();
 
                     PlayerPrefs.SetInt(s.id + " Locked", 0);
 
@@ -573,6 +572,7 @@ public class GameScene : MonoBehaviour
 					    m_coinsNeeded = m_listPrices[m_numPurchased];
                     else
 		                m_coinsNeeded = m_listPrices[m_listPrices.Count - 1];
+					AnimateShopButton();
 					
 					m_vendingMachineUI.GetComponent<Unlocker>().id = s.id;
 					m_vendingMachineUI.GetComponent<Unlocker>().index = index;

@@ -1645,7 +1645,7 @@ public class GameScene : MonoBehaviour
 			PlayerPrefs.Save ();
 
 			ShopScene.instance.SetupScene(true, true);
-			int countBirdbought = 0;
+			int countBirdbought = m_currentPurchaseCount;
 
 			UpdateCoinBar(m_currentHits);
 

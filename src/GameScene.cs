@@ -2071,7 +2071,7 @@ public class GameScene : MonoBehaviour
 
 	private void PlayRandomPopSFX()
 	{
-        int index = UnityEngine.Random.Range(0, m_audioPop.Length - 1);
+        int index = UnityEngine.Random.Range(0, m_audioPop.Length);
 
         if (m_audioPop[index])
             ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioPop[index]);
@@ -2079,7 +2079,7 @@ public class GameScene : MonoBehaviour
 	
 	private void PlayRandomYaySFX()
 	{
-		int index = UnityEngine.Random.Range(0, m_audioYay.Length - 1);
+		int index = UnityEngine.Random.Range(0, m_audioYay.Length);
 		
 		if(m_audioYay[index])
 			ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioYay[index]);
@@ -2087,7 +2087,7 @@ public class GameScene : MonoBehaviour
 
     private void PlayRandomCongratsSFX()
     {
-        int index = UnityEngine.Random.Range(0, m_audioCongrats.Length - 1);
+        int index = UnityEngine.Random.Range(0, m_audioCongrats.Length);
 
         if (m_audioCongrats[index])
             ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioCongrats[index]);
@@ -2095,7 +2095,7 @@ public class GameScene : MonoBehaviour
 
     private void PlayRandomTimesUpSFX()
     {
-        int index = UnityEngine.Random.Range(0, m_audioMiss.Length - 1);
+        int index = UnityEngine.Random.Range(0, m_audioMiss.Length);
 
         if (m_audioMiss[index])
             ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioMiss[index]);

@@ -497,7 +497,7 @@ public class GameScene : MonoBehaviour
             if (s.id == "DEFAULT_CAN")
                 s.locked = false;
 
-			Transform ui = (Transform)Instantiate(m_shopItemUITemplate, m_shopListUI);
+			Transform ui = Instantiate(m_shopItemUITemplate, m_shopListUI);
 			ui.localScale = Vector3.one;
 			ui.GetComponent<ShopObject>().MakeEntry(s.id, index, s.image, s.locked, s.name);
 
@@ -810,8 +810,6 @@ public class GameScene : MonoBehaviour
             {
                 m_currentDownTime -= Time.deltaTime;
             }
-
-            float display = remapValue(m_currentDownTime, 0, DEFAULT_DOWN_TIME, 0, 1);
 
             if (m_Timebar)
                 m_Timebar.transform.localScale = new Vector3(m_currentDownTime / (DEFAULT_DOWN_TIME * m_timeModifier), transform.localScale.y, transform.localScale.z);

@@ -1558,9 +1558,9 @@ public class GameScene : MonoBehaviour
     }
 
 	/////////////////////////////////////////////// EVENT ?.?.? //////////////////////////////////////////////////
-	public void AddCoins(int index, bool playSound = false) 
+	public void AddCoins(int numCoins, bool playSound = false) 
 	{
-		m_currentHits += index;
+		m_currentHits += numCoins;
 		PlayerPrefs.SetInt("Hit", m_currentHits);
 		UpdateCoinBar(m_currentHits);
 		

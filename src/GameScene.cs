@@ -1643,11 +1643,10 @@ public class GameScene : MonoBehaviour
 			PlayerPrefs.Save ();
 
 			ShopScene.instance.SetupScene(true, true);
-			int countBirdbought = m_currentPurchaseCount;
 
 			UpdateCoinBar(m_currentHits);
 
-			if(countBirdbought >= 15)
+			if(m_currentPurchaseCount >= 15)
 			{
                 ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("YOUR_ACHIEVEMENT_ID_BADGE");
 			}
